@@ -172,7 +172,6 @@ namespace XD7DBSizing
             result += sizingFactors.VDIHost * VDIMachines;
             result += sizingFactors.Hotfixes * TotalHotfixes;
             result += sizingFactors.HotfixesOnMachine * TotalHotfixes * (RDSMachines + VDIMachines);
-            result += sizingFactors.HotfixesOnMachine * TotalHotfixes * (RDSMachines + VDIMachines);
             result += sizingFactors.ApplicationLaunchedPerUserPerDay * ApplicationsPerSession * Sessions;
             result += Math.Floor((RDSMachines + VDIMachines) * FailureRate * sizingFactors.MachineFailures);
             result += Math.Floor(sizingFactors.ConnectionSizing * Connections);
@@ -279,7 +278,7 @@ namespace XD7DBSizing
                 // Clustered Leaf level data
                 var indexHeaderSize = 2 + (table.KeyColumns + 7) / 8;
                 // The key row that parent pages hold for each child page.
-                var indexRowSize = table.KeyColumnSize + table.VarKeyColumns + indexHeaderSize + 4;
+                var indexRowSize = table.KeyColumnSize + table.VarKeyColumnSize + indexHeaderSize + 4;
                 // Integer division, so partial rows per page are dropped.
                 var bsirp = SQLFreePageSize / (indexRowSize + 2);
 
@@ -393,7 +392,7 @@ namespace XD7DBSizing
                 // below is truncated.
                 var indexRowsInPage = (int)Math.Ceiling(SQLFreePageSize / ((double)indexRowSize + 2));
 
-                var totalIndexColumns = index.KeyColumns + index.IndexColumns;
+                var totalIndexColumns = index.KeyColumns + index.IncludedColumns;
                 var totalFixedColumnSize = index.KeyColumnSize + index.IncludedColumnSize;
                 var totalVarColumns = index.VarKeyColumns + index.VarIncludedColumns;
                 var totalVarColumnSize = index.VarKeyColumnSize + index.VarIncludedColumnSize;
@@ -404,10 +403,8 @@ namespace XD7DBSizing
 
                 var rowsInPage = SQLFreePageSize / (currentIndexRowSize + 2);
 
-                // The table's fill factor is used for every index. The first factor is the page
-                // size in KB, not the free byte count used in the clustered block, so this term is
-                // usually 0 or 1.
-                var percReserved = (int)Math.Ceiling(SQLPageSizeInKB * ((100 - table.FillFactor) / 100) / ((double)currentIndexRowSize + 2));
+                // The table's fill factor is used for every index.
+                var percReserved = (int)Math.Ceiling(SQLFreePageSize * ((100 - table.FillFactor) / 100) / ((double)currentIndexRowSize + 2));
                 
     
                 // Leaf pages are computed from the same record count as the table, one index row
