@@ -47,14 +47,16 @@ namespace XD7DBSizing.Tests
         [Fact]
         public void Monitor711FileSizesEveryTableAndNotificationsGrowWithPolicies()
         {
-            var results = FirstSampleRow("MonitorDatabase_7_11.xml", 50).MonitorCalculate(false);
+            var calc = FirstSampleRow("MonitorDatabase_7_11.xml", 50);
+            var results = calc.MonitorCalculate(false);
 
             Assert.All(results, r =>
             {
                 Assert.Equal(new[] { "Baseline", "Workday", "Everyday", "Month", "QuarterMonth" }, r.tableSize.Keys);
                 Assert.True(r.tableSize["Baseline"] > 0, r.tableName);
             });
-            var withoutPolicies = FirstSampleRow("MonitorDatabase_7_11.xml", 0).MonitorCalculate(false);
+            calc.Policies = 0;
+            var withoutPolicies = calc.MonitorCalculate(false);
             var notifications = results.Where(r => r.tableName.StartsWith("Notification")).ToList();
             Assert.Equal(3, notifications.Count);
             Assert.All(notifications, r => Assert.True(r.baselineRecords > withoutPolicies.Single(w => w.tableName == r.tableName).baselineRecords, r.tableName));
