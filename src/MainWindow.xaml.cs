@@ -393,8 +393,8 @@ namespace XD7DBSizing
                 info.BaseLineSize = result.tableSize["Baseline"];
                 info.WorkingDayGrowth = result.tableSize["Workday"] + result.tableSize["Everyday"];
                 info.NonWorkingDayGrowth = result.tableSize["Everyday"];
-                // Weekly growth here is Workday * 4 + Everyday * 3 + Month * 4.
-                info.WeeklyGrowth = (result.tableSize["Workday"] * 4) + (result.tableSize["Everyday"] * 3) + (result.tableSize["Month"] * 4);
+                // Weekly growth here is Workday * WorkingDaysPerWeek + Everyday * 7 + Month * 4.
+                info.WeeklyGrowth = (result.tableSize["Workday"] * WorkingDaysPerWeek) + (result.tableSize["Everyday"] * 7) + (result.tableSize["Month"] * 4);
                 // Without monthly data, a month is taken as four weeks. Later monthly and
                 // quarterly terms then grow by one working day's growth per day.
                 if (result.tableSize["Month"] == 0)
