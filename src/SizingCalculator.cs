@@ -177,12 +177,12 @@ namespace XD7DBSizing
             result += Math.Floor(sizingFactors.ConnectionSizing * Connections);
             result += Math.Floor(sizingFactors.ConnectionFailureSizing * Connections * FailureRate);
             // Failed connections are counted as connections times the failure rate.
-            double ft = Connections * FailureRate;
+            double failedConnections = Connections * FailureRate;
             // The summary count is capped at 24 rows per group.
-            double st = (24 * Groups);
+            double summaryCap = (ConnectionFailureEnumSize * Groups);
             // For example, 1000 connections at 0.05 give 50 failures. With 2 groups the cap is 48,
             // so 48 * factor records.
-            result += Math.Floor(sizingFactors.ConnectionFailureSummarySizing * ((ft <= st) ? ft : st));
+            result += Math.Floor(sizingFactors.ConnectionFailureSummarySizing * ((failedConnections <= summaryCap) ? failedConnections : summaryCap));
 
             result += sizingFactors.NotificationGroupSizing * Policies;
             result += sizingFactors.NotificationRuleSizing * Policies;
@@ -267,12 +267,12 @@ namespace XD7DBSizing
                 clusteredIndexRowSize = table.FixedColumnSize + table.VarColumnSize + headerSize + 4;
                 // The 2 extra bytes per row account for the slot array entry. For example, a
                 // 100-byte row gives ceil(8096 / 102) = 80 rows per page.
-                var bcirp = (int)Math.Ceiling(8096.0 / (clusteredIndexRowSize + 2));
+                var clusteredIndexRowsInPage = (int)Math.Ceiling(SQLFreePageSize / (clusteredIndexRowSize + 2.0));
 
                 // This is the number of rows per page kept free by the fill factor. For example,
                 // at fill factor 90 with 100-byte rows: ceil(809.6 / 102) = 8, leaving 72 usable
                 // rows.
-                var percReserved = (int)Math.Ceiling(8096.0 * ((100 - table.FillFactor) / 100) / (clusteredIndexRowSize + 2));
+                var percReserved = (int)Math.Ceiling(SQLFreePageSize * ((100 - table.FillFactor) / 100) / (clusteredIndexRowSize + 2));
 
 
                 // Clustered Leaf level data
@@ -280,35 +280,35 @@ namespace XD7DBSizing
                 // The key row that parent pages hold for each child page.
                 var indexRowSize = table.KeyColumnSize + table.VarKeyColumnSize + indexHeaderSize + 4;
                 // Integer division, so partial rows per page are dropped.
-                var bsirp = SQLFreePageSize / (indexRowSize + 2);
+                var indexRowsInPage = SQLFreePageSize / (indexRowSize + 2);
 
                 // Calculate the leaf level pages
-                var clusterBaselineLeafPages = (int)Math.Ceiling(baselineRecords / (bcirp - percReserved));
+                var clusterBaselineLeafPages = (int)Math.Ceiling(baselineRecords / (clusteredIndexRowsInPage - percReserved));
                 // Values are in KB, not bytes, because the page count is multiplied by 8. For
                 // example, 1000 records at 72 rows per page gives 14 pages, which is 112 KB.
                 var baselineLeafBytes = SQLPageSizeInKB * clusterBaselineLeafPages;
-                var clusterworkingDayLeafPages = (int)Math.Ceiling(workingDayRecords / (bcirp - percReserved));
+                var clusterworkingDayLeafPages = (int)Math.Ceiling(workingDayRecords / (clusteredIndexRowsInPage - percReserved));
                 var workingDayLeafBytes = SQLPageSizeInKB * clusterworkingDayLeafPages;
-                var clusterEveryDayLeafPages = (int)Math.Ceiling(everyDayRecords / (bcirp - percReserved));
+                var clusterEveryDayLeafPages = (int)Math.Ceiling(everyDayRecords / (clusteredIndexRowsInPage - percReserved));
                 var everyDayLeafBytes = SQLPageSizeInKB * clusterEveryDayLeafPages;
-                var clusterMonthlyLeafPages = (int)Math.Ceiling(monthlyRecords / (bcirp - percReserved));
+                var clusterMonthlyLeafPages = (int)Math.Ceiling(monthlyRecords / (clusteredIndexRowsInPage - percReserved));
                 var monthlyLeafBytes = SQLPageSizeInKB * clusterMonthlyLeafPages;
-                var clusterQuarterlyLeafPages = (int)Math.Ceiling(quarterlyRecords / (bcirp - percReserved));
+                var clusterQuarterlyLeafPages = (int)Math.Ceiling(quarterlyRecords / (clusteredIndexRowsInPage - percReserved));
                 var quarterlyLeafBytes = SQLPageSizeInKB * clusterQuarterlyLeafPages;
                 //// Pass1 Calculate the non-leaf pages going from level X to the top
                 var baselineNonLeaf = 0;
                 {
 
-                    // The leaf pages / bsirp term is integer division, so while leaf pages are
-                    // fewer than bsirp it is 0 and a single level is used.
-                    var levels = (int)Math.Ceiling(1 + Math.Log(bsirp) * (clusterBaselineLeafPages / bsirp));
+                    // The leaf pages / indexRowsInPage term is integer division, so while leaf
+                    // pages are fewer than indexRowsInPage it is 0 and a single level is used.
+                    var levels = (int)Math.Ceiling(1 + Math.Log(indexRowsInPage) * (clusterBaselineLeafPages / indexRowsInPage));
 
                     for (var i = 1; i <= levels; i++)
                     {
-                        // Each level i adds ceil(leaf / bsirp^i) pages, so every level counts at
-                        // least one page when there is any leaf page. For example, 14 leaf pages
-                        // with bsirp 300 give 1 non-leaf page.
-                        baselineNonLeaf += (int)Math.Ceiling((clusterBaselineLeafPages / Math.Pow(bsirp, i)));
+                        // Each level i adds ceil(leaf / indexRowsInPage^i) pages, so every level
+                        // counts at least one page when there is any leaf page. For example, 14
+                        // leaf pages with indexRowsInPage 300 give 1 non-leaf page.
+                        baselineNonLeaf += (int)Math.Ceiling((clusterBaselineLeafPages / Math.Pow(indexRowsInPage, i)));
                     }
                 }
                 baselineIndexBytes = SQLPageSizeInKB * baselineNonLeaf;
@@ -321,11 +321,11 @@ namespace XD7DBSizing
                 var workingDayNonLeaf = 0;
                 {
 
-                    var levels = (int)Math.Ceiling(1 + Math.Log(bsirp) * (clusterworkingDayLeafPages / bsirp));
+                    var levels = (int)Math.Ceiling(1 + Math.Log(indexRowsInPage) * (clusterworkingDayLeafPages / indexRowsInPage));
 
                     for (var i = 1; i <= levels; i++)
                     {
-                        workingDayNonLeaf += (int)Math.Ceiling((clusterworkingDayLeafPages / Math.Pow(bsirp, i)));
+                        workingDayNonLeaf += (int)Math.Ceiling((clusterworkingDayLeafPages / Math.Pow(indexRowsInPage, i)));
                     }
                 }
                 workingDayIndexBytes = SQLPageSizeInKB * workingDayNonLeaf;
@@ -336,11 +336,11 @@ namespace XD7DBSizing
                 var everyDayNonLeaf = 0;
                 {
 
-                    var levels = (int)Math.Ceiling(1 + Math.Log(bsirp) * (clusterEveryDayLeafPages / bsirp));
+                    var levels = (int)Math.Ceiling(1 + Math.Log(indexRowsInPage) * (clusterEveryDayLeafPages / indexRowsInPage));
 
                     for (var i = 1; i <= levels; i++)
                     {
-                        everyDayNonLeaf += (int)Math.Ceiling((clusterEveryDayLeafPages / Math.Pow(bsirp, i)));
+                        everyDayNonLeaf += (int)Math.Ceiling((clusterEveryDayLeafPages / Math.Pow(indexRowsInPage, i)));
                     }
                 }
                 everyDayIndexBytes = SQLPageSizeInKB * everyDayNonLeaf;
@@ -351,11 +351,11 @@ namespace XD7DBSizing
                 var monthlyNonLeaf = 0;
                 {
 
-                    var levels = (int)Math.Ceiling(1 + Math.Log(bsirp) * (clusterMonthlyLeafPages / bsirp));
+                    var levels = (int)Math.Ceiling(1 + Math.Log(indexRowsInPage) * (clusterMonthlyLeafPages / indexRowsInPage));
 
                     for (var i = 1; i <= levels; i++)
                     {
-                        monthlyNonLeaf += (int)Math.Ceiling((clusterMonthlyLeafPages / Math.Pow(bsirp, i)));
+                        monthlyNonLeaf += (int)Math.Ceiling((clusterMonthlyLeafPages / Math.Pow(indexRowsInPage, i)));
                     }
                 }
                 retentionMonthIndexBytes = SQLPageSizeInKB * monthlyNonLeaf;
@@ -366,11 +366,11 @@ namespace XD7DBSizing
                 var quarterlyNonLeaf = 0;
                 {
 
-                    var levels = (int)Math.Ceiling(1 + Math.Log(bsirp) * (clusterQuarterlyLeafPages / bsirp));
+                    var levels = (int)Math.Ceiling(1 + Math.Log(indexRowsInPage) * (clusterQuarterlyLeafPages / indexRowsInPage));
 
                     for (var i = 1; i <= levels; i++)
                     {
-                        quarterlyNonLeaf += (int)Math.Ceiling((clusterQuarterlyLeafPages / Math.Pow(bsirp, i)));
+                        quarterlyNonLeaf += (int)Math.Ceiling((clusterQuarterlyLeafPages / Math.Pow(indexRowsInPage, i)));
                     }
                 }
                 retentionQuarterIndexBytes = SQLPageSizeInKB * quarterlyNonLeaf;
@@ -411,7 +411,7 @@ namespace XD7DBSizing
                 // per record.
                 var indexBaselinePages = (int)Math.Ceiling(baselineRecords / (rowsInPage - percReserved));
                 
-                var baselineLeafBytes = 8 * indexBaselinePages;
+                var baselineLeafBytes = SQLPageSizeInKB * indexBaselinePages;
 
 
                 //// Pass1 Calculate the non-leaf pages going from level X to the top
