@@ -237,14 +237,14 @@ namespace XD7DBSizing
         {
             Dictionary<string, double> tableSize = new Dictionary<string, double>();
             long sizeInKBBaseline = 0;
-            long sizeInKBWorkingHour = 0;
-            long sizeInKBEveryDayrt = 0;
+            long sizeInKBWorkingDay = 0;
+            long sizeInKBEveryDay = 0;
             long sizeInKBIndexBaseline = 0;
-            long sizeInKBWorkingHourIndex = 0;
-            long sizeInKBEveryDayrtIndex = 0;
+            long sizeInKBWorkingDayIndex = 0;
+            long sizeInKBEveryDayIndex = 0;
             double sizeInMBBaseline = 0.0;
-            double sizeInMBWorkingHour = 0.0;
-            double sizeInMBEveryDayrt = 0.0;
+            double sizeInMBWorkingDay = 0.0;
+            double sizeInMBEveryDay = 0.0;
             double sizeInMBRetentionM = 0.0;
             double sizeInMBRetentionQ = 0.0;
             long sizeInKBRetentionMonth = 0;
@@ -330,7 +330,7 @@ namespace XD7DBSizing
                 }
                 workingDayIndexBytes = SQLPageSizeInKB * workingDayNonLeaf;
                 totalBytes = workingDayIndexBytes + workingDayLeafBytes;
-                sizeInKBWorkingHour += totalBytes;
+                sizeInKBWorkingDay += totalBytes;
                 //---------end
 
                 var everyDayNonLeaf = 0;
@@ -345,7 +345,7 @@ namespace XD7DBSizing
                 }
                 everyDayIndexBytes = SQLPageSizeInKB * everyDayNonLeaf;
                 totalBytes = everyDayIndexBytes + everyDayLeafBytes;
-                sizeInKBEveryDayrt += totalBytes;
+                sizeInKBEveryDay += totalBytes;
                 //---------end
 
                 var monthlyNonLeaf = 0;
@@ -431,7 +431,7 @@ namespace XD7DBSizing
                 // Index sizes from all indexes accumulate into one total per phase.
                 sizeInKBIndexBaseline += totalBytes;
 
-                //-------Calculate for working hour
+                //-------Calculate for working day
                 var indexWorkingDayPages = (int)Math.Ceiling(workingDayRecords / (rowsInPage - percReserved));
                 var workingDayLeafBytes = SQLPageSizeInKB * indexWorkingDayPages;
 
@@ -449,7 +449,7 @@ namespace XD7DBSizing
 
                 workingDayIndexBytes = SQLPageSizeInKB * workingDayNonLeaf;
                 totalBytes = workingDayIndexBytes + workingDayLeafBytes;
-                sizeInKBWorkingHourIndex += totalBytes;
+                sizeInKBWorkingDayIndex += totalBytes;
 
                 //-------Calculate for everyday
                 var indexEveryDayPages = (int)Math.Ceiling(everyDayRecords / (rowsInPage - percReserved));
@@ -469,7 +469,7 @@ namespace XD7DBSizing
 
                 everyDayIndexBytes = SQLPageSizeInKB * everyDayNonLeaf;
                 totalBytes = everyDayIndexBytes + everyDayLeafBytes;
-                sizeInKBEveryDayrtIndex += totalBytes;
+                sizeInKBEveryDayIndex += totalBytes;
 
             }
 
@@ -477,14 +477,14 @@ namespace XD7DBSizing
             sizeInMBRetentionM = sizeInKBRetentionMonth / 1024.0;
             sizeInMBRetentionQ = sizeInKBRetentionQuarter / 1024.0;
             sizeInMBBaseline = (sizeInKBBaseline + sizeInKBIndexBaseline) / 1024.0;
-            sizeInMBWorkingHour = (sizeInKBWorkingHour + sizeInKBWorkingHourIndex) / 1024.0;
-            sizeInMBEveryDayrt = (sizeInKBEveryDayrt + sizeInKBEveryDayrtIndex) / 1024.0;
+            sizeInMBWorkingDay = (sizeInKBWorkingDay + sizeInKBWorkingDayIndex) / 1024.0;
+            sizeInMBEveryDay = (sizeInKBEveryDay + sizeInKBEveryDayIndex) / 1024.0;
 
             // The keys are fixed strings. Note that the quarter figure is stored under
             // "QuarterMonth".
             tableSize.Add("Baseline",sizeInMBBaseline);
-            tableSize.Add("Workday", sizeInMBWorkingHour);
-            tableSize.Add("Everyday", sizeInMBEveryDayrt);
+            tableSize.Add("Workday", sizeInMBWorkingDay);
+            tableSize.Add("Everyday", sizeInMBEveryDay);
             tableSize.Add("Month", sizeInMBRetentionM);
             tableSize.Add("QuarterMonth", sizeInMBRetentionQ);
             return tableSize;
