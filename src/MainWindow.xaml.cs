@@ -38,7 +38,7 @@ namespace XD7DBSizing
         {
             public int Days { get; set; }
 
-            public double DataSizeKB { get; set; }
+            public double DataSizeMB { get; set; }
         }
 
         /// <summary>
@@ -273,12 +273,12 @@ namespace XD7DBSizing
         {
             return new DisplayedResult
                        {
-                           Day0 = LineData[0].DataSizeKB,
-                           Day1 = LineData[1].DataSizeKB,
-                           Day7 = LineData[2].DataSizeKB,
-                           Day30 = LineData[3].DataSizeKB,
-                           Day90 = LineData[4].DataSizeKB,
-                           Day365 = LineData[5].DataSizeKB
+                           Day0 = LineData[0].DataSizeMB,
+                           Day1 = LineData[1].DataSizeMB,
+                           Day7 = LineData[2].DataSizeMB,
+                           Day30 = LineData[3].DataSizeMB,
+                           Day90 = LineData[4].DataSizeMB,
+                           Day365 = LineData[5].DataSizeMB
                        };
         }
 
@@ -291,25 +291,25 @@ namespace XD7DBSizing
         /// </summary>
         private static Collection<GrowthModelData> GenerateLineData(List<SizingCalculator.ResultTable> results)
         {
-            var baselineSizeKb = Convert.ToInt64(results.Sum(result => result.Indexes.Sum(index => Math.Ceiling(((result.baselineRecords) / index.recordsPerPage)))));
-            var workingDaySizeKb = Convert.ToInt64(results.Sum(result => result.Indexes.Sum(index => Math.Ceiling(result.workingDayRecords / index.recordsPerPage))));
-            var everyDaySizeKb = Convert.ToInt64(results.Sum(result => result.Indexes.Sum(index => Math.Ceiling(result.everyDayRecords / index.recordsPerPage))));
+            var baselinePages = Convert.ToInt64(results.Sum(result => result.Indexes.Sum(index => Math.Ceiling(((result.baselineRecords) / index.recordsPerPage)))));
+            var workingDayPages = Convert.ToInt64(results.Sum(result => result.Indexes.Sum(index => Math.Ceiling(result.workingDayRecords / index.recordsPerPage))));
+            var everyDayPages = Convert.ToInt64(results.Sum(result => result.Indexes.Sum(index => Math.Ceiling(result.everyDayRecords / index.recordsPerPage))));
             // A week holds seven days of every-day growth plus WorkingDaysPerWeek days of
             // working-day growth. For example, everyDay 10 and workingDay 40 give 70 + 200 = 270
             // pages.
-            var weeklyGrowth = (everyDaySizeKb * 7) + (workingDaySizeKb * WorkingDaysPerWeek);
+            var weeklyGrowth = (everyDayPages * 7) + (workingDayPages * WorkingDaysPerWeek);
 
             // The order here is fixed because CopyLineDataToDisplayedResult reads the entries by
             // position. Day 30 uses 4 weeks, day 90 uses 13 weeks and day 365 uses 52 weeks of
             // growth.
             return new Collection<GrowthModelData>
                        {
-                           new GrowthModelData() { Days =0, DataSizeKB = ((baselineSizeKb * 8) / 1024) },
-                           new GrowthModelData() { Days = 1, DataSizeKB = ((baselineSizeKb + workingDaySizeKb + everyDaySizeKb ) * 8) / 1024 },
-                           new GrowthModelData() { Days = 7, DataSizeKB = ((baselineSizeKb + weeklyGrowth) * 8) / 1024 },
-                           new GrowthModelData() { Days = 30, DataSizeKB = ((baselineSizeKb + (weeklyGrowth * 4)) * 8) / 1024 },
-                           new GrowthModelData() { Days = 90, DataSizeKB = ((baselineSizeKb + (weeklyGrowth * 13)) * 8) / 1024 },
-                           new GrowthModelData() { Days = 365, DataSizeKB = ((baselineSizeKb + (weeklyGrowth * 52)) * 8) / 1024}
+                           new GrowthModelData() { Days =0, DataSizeMB = ((baselinePages * 8) / 1024) },
+                           new GrowthModelData() { Days = 1, DataSizeMB = ((baselinePages + workingDayPages + everyDayPages ) * 8) / 1024 },
+                           new GrowthModelData() { Days = 7, DataSizeMB = ((baselinePages + weeklyGrowth) * 8) / 1024 },
+                           new GrowthModelData() { Days = 30, DataSizeMB = ((baselinePages + (weeklyGrowth * 4)) * 8) / 1024 },
+                           new GrowthModelData() { Days = 90, DataSizeMB = ((baselinePages + (weeklyGrowth * 13)) * 8) / 1024 },
+                           new GrowthModelData() { Days = 365, DataSizeMB = ((baselinePages + (weeklyGrowth * 52)) * 8) / 1024}
                        };
         }
 
@@ -325,16 +325,16 @@ namespace XD7DBSizing
             {
                 var info = new DisplayedTableInfo();
                 info.Name = result.tableName;
-                var baselineSizeKb = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(((result.baselineRecords) / index.recordsPerPage))));
-                var workingDaySizeKb = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(result.workingDayRecords / index.recordsPerPage)));
-                var everyDaySizeKb = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(result.everyDayRecords / index.recordsPerPage)));
+                var baselinePages = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(((result.baselineRecords) / index.recordsPerPage))));
+                var workingDayPages = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(result.workingDayRecords / index.recordsPerPage)));
+                var everyDayPages = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(result.everyDayRecords / index.recordsPerPage)));
 
-                info.BaseLineSize = baselineSizeKb * 8;
+                info.BaseLineSize = baselinePages * 8;
                 // A working day gets both working-day and every-day growth. A non-working day gets
                 // only every-day growth.
-                info.WorkingDayGrowth = (workingDaySizeKb + everyDaySizeKb) * 8;
-                info.NonWorkingDayGrowth = everyDaySizeKb * 8;
-                var weeklyGrowth = (everyDaySizeKb * 7) + (workingDaySizeKb * WorkingDaysPerWeek);
+                info.WorkingDayGrowth = (workingDayPages + everyDayPages) * 8;
+                info.NonWorkingDayGrowth = everyDayPages * 8;
+                var weeklyGrowth = (everyDayPages * 7) + (workingDayPages * WorkingDaysPerWeek);
                 info.WeeklyGrowth = weeklyGrowth * 8;
                 // A month is taken as four weeks.
                 var monthlyGrowth = weeklyGrowth * 4;
@@ -423,20 +423,20 @@ namespace XD7DBSizing
         /// </summary>
         private static Collection<GrowthModelData> GenerateMonitorLineData(List<SizingCalculator.ResultTable> results)
         {
-            var baselineSizeKb = Convert.ToInt64(results.Sum(result => result.tableSize["Baseline"])); // Monitor data in MB
-            var workingDaySizeKb = Convert.ToInt64(results.Sum(result => result.tableSize["Workday"])); // Monitor data in MB
-            var everyDaySizeKb = Convert.ToInt64(results.Sum(result => result.tableSize["Everyday"]));
-            var monthSizeKb = Convert.ToInt64(results.Sum(result => result.tableSize["Month"]));
-            var quarterSizeKb = Convert.ToInt64(results.Sum(result => result.tableSize["QuarterMonth"]));
-            var weeklyGrowth = (everyDaySizeKb * 7) + (workingDaySizeKb * WorkingDaysPerWeek);
+            var baselineSizeMb = Convert.ToInt64(results.Sum(result => result.tableSize["Baseline"]));
+            var workingDaySizeMb = Convert.ToInt64(results.Sum(result => result.tableSize["Workday"]));
+            var everyDaySizeMb = Convert.ToInt64(results.Sum(result => result.tableSize["Everyday"]));
+            var monthSizeMb = Convert.ToInt64(results.Sum(result => result.tableSize["Month"]));
+            var quarterSizeMb = Convert.ToInt64(results.Sum(result => result.tableSize["QuarterMonth"]));
+            var weeklyGrowth = (everyDaySizeMb * 7) + (workingDaySizeMb * WorkingDaysPerWeek);
             return new Collection<GrowthModelData>
                        {
-                           new GrowthModelData() { Days =0, DataSizeKB = baselineSizeKb },
-                           new GrowthModelData() { Days = 1, DataSizeKB = (baselineSizeKb + workingDaySizeKb + everyDaySizeKb ) },
-                           new GrowthModelData() { Days = 7, DataSizeKB = baselineSizeKb + weeklyGrowth },
-                           new GrowthModelData() { Days = 30, DataSizeKB = baselineSizeKb + weeklyGrowth + (monthSizeKb * 23) },
-                           new GrowthModelData() { Days = 90, DataSizeKB = baselineSizeKb + weeklyGrowth + (monthSizeKb * 23) + (quarterSizeKb * 60) },
-                           new GrowthModelData() { Days = 365, DataSizeKB = baselineSizeKb + weeklyGrowth + (monthSizeKb * 23) + (quarterSizeKb * 335)}
+                           new GrowthModelData() { Days =0, DataSizeMB = baselineSizeMb },
+                           new GrowthModelData() { Days = 1, DataSizeMB = (baselineSizeMb + workingDaySizeMb + everyDaySizeMb ) },
+                           new GrowthModelData() { Days = 7, DataSizeMB = baselineSizeMb + weeklyGrowth },
+                           new GrowthModelData() { Days = 30, DataSizeMB = baselineSizeMb + weeklyGrowth + (monthSizeMb * 23) },
+                           new GrowthModelData() { Days = 90, DataSizeMB = baselineSizeMb + weeklyGrowth + (monthSizeMb * 23) + (quarterSizeMb * 60) },
+                           new GrowthModelData() { Days = 365, DataSizeMB = baselineSizeMb + weeklyGrowth + (monthSizeMb * 23) + (quarterSizeMb * 335)}
                        };
         }
 
