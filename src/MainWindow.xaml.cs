@@ -304,12 +304,12 @@ namespace XD7DBSizing
             // growth.
             return new Collection<GrowthModelData>
                        {
-                           new GrowthModelData() { Days =0, DataSizeMB = ((baselinePages * 8) / 1024) },
-                           new GrowthModelData() { Days = 1, DataSizeMB = ((baselinePages + workingDayPages + everyDayPages ) * 8) / 1024 },
-                           new GrowthModelData() { Days = 7, DataSizeMB = ((baselinePages + weeklyGrowth) * 8) / 1024 },
-                           new GrowthModelData() { Days = 30, DataSizeMB = ((baselinePages + (weeklyGrowth * 4)) * 8) / 1024 },
-                           new GrowthModelData() { Days = 90, DataSizeMB = ((baselinePages + (weeklyGrowth * 13)) * 8) / 1024 },
-                           new GrowthModelData() { Days = 365, DataSizeMB = ((baselinePages + (weeklyGrowth * 52)) * 8) / 1024}
+                           new GrowthModelData() { Days =0, DataSizeMB = ((baselinePages * SizingCalculator.SQLPageSizeInKB) / 1024) },
+                           new GrowthModelData() { Days = 1, DataSizeMB = ((baselinePages + workingDayPages + everyDayPages ) * SizingCalculator.SQLPageSizeInKB) / 1024 },
+                           new GrowthModelData() { Days = 7, DataSizeMB = ((baselinePages + weeklyGrowth) * SizingCalculator.SQLPageSizeInKB) / 1024 },
+                           new GrowthModelData() { Days = 30, DataSizeMB = ((baselinePages + (weeklyGrowth * 4)) * SizingCalculator.SQLPageSizeInKB) / 1024 },
+                           new GrowthModelData() { Days = 90, DataSizeMB = ((baselinePages + (weeklyGrowth * 13)) * SizingCalculator.SQLPageSizeInKB) / 1024 },
+                           new GrowthModelData() { Days = 365, DataSizeMB = ((baselinePages + (weeklyGrowth * 52)) * SizingCalculator.SQLPageSizeInKB) / 1024}
                        };
         }
 
@@ -329,16 +329,16 @@ namespace XD7DBSizing
                 var workingDayPages = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(result.workingDayRecords / index.recordsPerPage)));
                 var everyDayPages = Convert.ToInt64(result.Indexes.Sum(index => Math.Ceiling(result.everyDayRecords / index.recordsPerPage)));
 
-                info.BaseLineSize = baselinePages * 8;
+                info.BaseLineSize = baselinePages * SizingCalculator.SQLPageSizeInKB;
                 // A working day gets both working-day and every-day growth. A non-working day gets
                 // only every-day growth.
-                info.WorkingDayGrowth = (workingDayPages + everyDayPages) * 8;
-                info.NonWorkingDayGrowth = everyDayPages * 8;
+                info.WorkingDayGrowth = (workingDayPages + everyDayPages) * SizingCalculator.SQLPageSizeInKB;
+                info.NonWorkingDayGrowth = everyDayPages * SizingCalculator.SQLPageSizeInKB;
                 var weeklyGrowth = (everyDayPages * 7) + (workingDayPages * WorkingDaysPerWeek);
-                info.WeeklyGrowth = weeklyGrowth * 8;
+                info.WeeklyGrowth = weeklyGrowth * SizingCalculator.SQLPageSizeInKB;
                 // A month is taken as four weeks.
                 var monthlyGrowth = weeklyGrowth * 4;
-                info.MonthlyGrowth = monthlyGrowth * 8;
+                info.MonthlyGrowth = monthlyGrowth * SizingCalculator.SQLPageSizeInKB;
                 tableInfo.Add(info);
             }
 
