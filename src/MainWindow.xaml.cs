@@ -119,7 +119,6 @@ namespace XD7DBSizing
         /// </summary>
         private void ChangeSizingParams(object sender, SelectionChangedEventArgs args)
         {
-            var selectedItem = (sender as ComboBox).SelectedItem;
             if (DatabaseTypeCombo.SelectedIndex == 4)
             {
                 ConfiguredMonitorParams = new Collection<SizingParams>();
